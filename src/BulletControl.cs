@@ -13,7 +13,7 @@ public class BulletControl : MonoBehaviour {
 	private int n;    //玩家和敌人的速度方向
 
 	void Start () {
-		if (bt == BulletType.Player01) {
+		if (bt == BulletType.Player) {
 			if (player.localScale.x < 0)
 				n = -1;
 			else
