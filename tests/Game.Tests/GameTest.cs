@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine is one static world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test plays from the example's start (scene 0) with its commands, as a player would.
+public abstract class GameTest : IDisposable {
+	readonly StringWriter log = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected GameTest() {
+		// A new play starts with the scripts' statics empty, as a fresh Unity session does.
+		foreach (Type t in typeof(PlayerControl).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+		Console.SetOut(log);
+		Host.Start();
+	}
+
+	public void Dispose() { Console.SetOut(console); }
+
+	protected string Log { get { return log.ToString(); } }
+
+	protected static void Do(string commands) {
+		foreach (string line in commands.Split('\n')) Host.Do(line);
+	}
+
+	// Menu, mode, stage, Start, and the loading screen up to the stage's first frames.
+	protected static void Play(string mode, int stage, string pick = "") {
+		Do("click " + mode + "Button\nclick Stage" + stage + "Button\n" + pick + "\nclick StartButton\nwait 106");
+	}
+
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+	protected static string Text(string name) { return Find(name).GetComponent<Text>().text; }
+	protected static float Fill(string name) { return Find(name).GetComponent<Image>().fillAmount; }
+	protected static PlayerControl Hero(int player) { return GameObject.FindWithTag("Player" + player).GetComponent<PlayerControl>(); }
+	protected static float X(string name) { return Find(name).transform.position.x; }
+}
