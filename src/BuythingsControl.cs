@@ -98,6 +98,7 @@ public class BuythingsControl : MonoBehaviour {
 				GameObject player = GameObject.FindGameObjectWithTag("Player1");
 				//显示player1的金币值
 				player.GetComponent<PlayerControl>().goldText.text = goldCount.ToString();//更改玩家显示的金币数值
+				player.GetComponent<PlayerControl>().GC = goldCount;
 				//判断所购买物品的类型
 				if(commodityindex < 5){
 					player.GetComponent<PlayerControl>().PlayerGunUp(commodityindex);
@@ -112,6 +113,7 @@ public class BuythingsControl : MonoBehaviour {
 				GameObject player = GameObject.FindGameObjectWithTag("Player2");
 				//显示player2的金币值
 				player.GetComponent<PlayerControl>().goldText.text = goldCount.ToString();//更改玩家显示的金币数值
+				player.GetComponent<PlayerControl>().GC = goldCount;
 				//判断所购买物品的类型
 				if(commodityindex < 5){
 					player.GetComponent<PlayerControl>().PlayerGunUp(commodityindex);

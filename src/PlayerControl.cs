@@ -294,9 +294,9 @@ public class PlayerControl : MonoBehaviour {
 
 	void OpenShop()
 	{
-		// Reads the fixed E key, not openKey, so both players open the shop with the same key.
-		if (Input.GetKeyDown (KeyCode.E) && canshopping) {
-			// Pressing E away from the shop or while it is open closes the panel.
+		// Each player opens the shop with its own openKey.
+		if (Input.GetKeyDown (openKey) && canshopping) {
+			// Pressing the key away from the shop or while it is open closes the panel.
 			if(Vector2.Distance(transform.position,shop.position)<2 && isShopOpen == false)
 			{
 				shopPanel.SetActive(true);
@@ -340,6 +340,7 @@ public class PlayerControl : MonoBehaviour {
 		// before this one is destroyed.
 		change.GetComponent<PlayerControl> ().Hp = Hp;
 		change.GetComponent<PlayerControl> ().Mp = Mp;
+		change.GetComponent<PlayerControl> ().GC = GC;
 		change.GetComponent<PlayerControl> ().NengLiangTiao = NengLiangTiao;
 		change.GetComponent<PlayerControl> ().FinishPanel = FinishPanel;
 		change.GetComponent<PlayerControl> ().winerText = winerText;
@@ -371,12 +372,16 @@ public class PlayerControl : MonoBehaviour {
 		// object if not replaced.
 		if (playerindex == 1) {
 			maincamera.GetComponent<FollowTarget2> ().player1 = change.transform;
-			EnemyControl._Enemy01.player1 = change.transform;
-			Enemy03Control.enemy03.player1 = change.transform;
+			if (EnemyControl._Enemy01 != null)
+				EnemyControl._Enemy01.player1 = change.transform;
+			if (Enemy03Control.enemy03 != null)
+				Enemy03Control.enemy03.player1 = change.transform;
 		} else if (playerindex == 2) {
 			maincamera.GetComponent<FollowTarget2> ().player2 = change.transform;
-			EnemyControl._Enemy01.player2 = change.transform;
-			Enemy03Control.enemy03.player2 = change.transform;
+			if (EnemyControl._Enemy01 != null)
+				EnemyControl._Enemy01.player2 = change.transform;
+			if (Enemy03Control.enemy03 != null)
+				Enemy03Control.enemy03.player2 = change.transform;
 		}
 	}
 	

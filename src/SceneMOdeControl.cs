@@ -173,8 +173,6 @@ public class SceneMOdeControl : MonoBehaviour {
 			}
 			PlayerControl P0=c1.GetComponent<PlayerControl>();
 			PlayerControl P1=Player1.GetComponent<PlayerControl>();
-			// Unlike the other modes, awordBox is not copied in fight mode, so the spawned heroes
-			// keep the value from their prefab.
 			P0.NengLiangTiao=P1.NengLiangTiao;
 			P0.XueTiao=P1.XueTiao;
 			P0.shop=P1.shop;
@@ -186,6 +184,7 @@ public class SceneMOdeControl : MonoBehaviour {
 			P0.finishText=P1.finishText;
 			P0.goldText=P1.goldText;
 			P0.FinishPanelb=P1.FinishPanelb;
+			P0.awordBox=P1.awordBox;
 			Destroy(Player1.gameObject);
 			//determine player2
 			GameObject c2=null;
@@ -214,6 +213,7 @@ public class SceneMOdeControl : MonoBehaviour {
 			P2.leftKey=KeyCode.LeftArrow;
 			P2.rightKey=KeyCode.RightArrow;
 			P2.openKey=KeyCode.Keypad2;
+			P2.awordBox=P3.awordBox;
 			Destroy(Player2.gameObject);
 			//******************************************************摄像机跟进两边人
 			GameObject maincamera=GameObject.Find("Main Camera");
