@@ -35,7 +35,7 @@ public class BulletControl : MonoBehaviour {
 
 	void OnCollisionEnter2D(Collision2D other){
 		// Bullets pass through players and pickups but are removed on any other contact.
-		if(other.collider.tag != "Player" && other.collider.tag != "Food_Hert" && other.collider.tag != "Food_Pow"){
+		if(other.collider.tag != "Player1" && other.collider.tag != "Player2" && other.collider.tag != "Food_Hert" && other.collider.tag != "Food_Pow"){
 			Destroy(gameObject);
 		}
 	}

@@ -398,12 +398,12 @@ public class PlayerControl : MonoBehaviour {
 			// At level 4 Mp still resets at 9, but no further upgrade happens.
 			if(Mp == 9)
 			{
+				Mp = 0;
 				if(gunlevel < 4)
 				{
 					gunlevel ++;
 					PlayerGunUp(gunlevel);
 				}
-				Mp = 0;
 				NengLiangTiao.fillAmount = Mp;
 			}
 			Destroy(food);
