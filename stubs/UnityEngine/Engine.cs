@@ -34,7 +34,7 @@ namespace UnityEngine {
 			pendingLoad = null; loading = null; frame = 0; now = 0;
 			Application.loadedLevel = 0;
 			Input.Reset();
-			Random.InitState(1);
+			Random.InitState(0);
 		}
 
 		/// <summary>Every object but the kept ones goes, builder n makes the scene, then it is awoken.</summary>

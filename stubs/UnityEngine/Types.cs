@@ -40,7 +40,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static System.Random rng = new System.Random(1);
+		static System.Random rng = new System.Random(0);
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		/// <summary>The upper bound is excluded.</summary>
 		public static int Range(int min, int max) { return min < max ? rng.Next(min, max) : min; }

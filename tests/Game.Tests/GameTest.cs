@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +33,9 @@ public abstract class GameTest : IDisposable {
 
 	// Menu, mode, stage, Start, and the loading screen up to the stage's first frames.
 	protected static void Play(string mode, int stage, string pick = "") {
-		Do("click " + mode + "Button\nclick Stage" + stage + "Button\n" + pick + "\nclick StartButton\nwait 106");
+		Do("click " + mode + "Button\nclick Stage" + stage + "Button\n" + pick + "\nclick StartButton");
+		for (int i = 0; i < 200 && Application.loadedLevel != stage; i++) Do("wait 1");
+		Do("wait 2");
 	}
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
@@ -40,4 +43,17 @@ public abstract class GameTest : IDisposable {
 	protected static float Fill(string name) { return Find(name).GetComponent<Image>().fillAmount; }
 	protected static PlayerControl Hero(int player) { return GameObject.FindWithTag("Player" + player).GetComponent<PlayerControl>(); }
 	protected static float X(string name) { return Find(name).transform.position.x; }
+	protected static string[] Shown(string prefix) {
+		return Engine.Objects.Where(g => g.activeInHierarchy && g.name.StartsWith(prefix)).Select(g => g.name).ToArray();
+	}
+	protected static string[] Sprites(params string[] images) {
+		return images.Select(i => Find(i).GetComponent<Image>().sprite.name).ToArray();
+	}
+	protected static void Kill(params string[] tags) {
+		foreach (string tag in tags) foreach (GameObject g in GameObject.FindGameObjectsWithTag(tag)) UnityEngine.Object.Destroy(g);
+	}
+	// Frames until the condition holds, at most max.
+	protected static void Until(Func<bool> condition, int max = 1500) {
+		for (int i = 0; i < max && !condition(); i++) Do("wait 1");
+	}
 }
