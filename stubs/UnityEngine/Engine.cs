@@ -180,17 +180,22 @@ namespace UnityEngine {
 		/// shallower axis; colliders that start touching get OnCollisionEnter2D.</summary>
 		static void Physics() {
 			List<BoxCollider2D> boxes = new List<BoxCollider2D>();
+			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 			foreach (GameObject g in objects) {
 				BoxCollider2D box = g.activeInHierarchy ? g.GetComponent<BoxCollider2D>() : null;
-				if (box != null) boxes.Add(box);
+				if (box == null) continue;
+				boxes.Add(box);
+				bodies.Add(g.GetComponent<Rigidbody2D>());
 			}
-			foreach (BoxCollider2D a in boxes) {
-				Rigidbody2D body = a.GetComponent<Rigidbody2D>();
+			for (int i = 0; i < boxes.Count; i++) {
+				BoxCollider2D a = boxes[i];
+				Rigidbody2D body = bodies[i];
 				if (body == null) continue;
 				body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
 				a.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-				foreach (BoxCollider2D b in boxes) {
-					if (b.GetComponent<Rigidbody2D>() != null) continue;
+				for (int j = 0; j < boxes.Count; j++) {
+					if (bodies[j] != null) continue;
+					BoxCollider2D b = boxes[j];
 					Vector3 pa = a.transform.position, pb = b.transform.position;
 					float ox = (a.size.x + b.size.x) / 2 - Math.Abs(pa.x - pb.x);
 					float oy = (a.size.y + b.size.y) / 2 - Math.Abs(pa.y - pb.y);
@@ -209,7 +214,7 @@ namespace UnityEngine {
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++) {
 					BoxCollider2D a = boxes[i], b = boxes[j];
-					if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
+					if (bodies[i] == null && bodies[j] == null) continue;
 					Vector3 pa = a.transform.position, pb = b.transform.position;
 					if (Math.Abs(pa.x - pb.x) > (a.size.x + b.size.x) / 2 + Eps || Math.Abs(pa.y - pb.y) > (a.size.y + b.size.y) / 2 + Eps) continue;
 					var pair = Tuple.Create<Collider2D, Collider2D>(a, b);
