@@ -52,6 +52,11 @@ public abstract class GameTest : IDisposable {
 	protected static void Kill(params string[] tags) {
 		foreach (string tag in tags) foreach (GameObject g in GameObject.FindGameObjectsWithTag(tag)) UnityEngine.Object.Destroy(g);
 	}
+	// An enemy brought down to 10 hit points, shot at until it is gone.
+	protected static void ShootDown(string enemy, string script) {
+		Do("set " + enemy + " " + script + " Hp 10");
+		Until(() => { Do("press J\nwait 9"); return Find(enemy) == null; }, 50);
+	}
 	// Frames until the condition holds, at most max.
 	protected static void Until(Func<bool> condition, int max = 1500) {
 		for (int i = 0; i < max && !condition(); i++) Do("wait 1");

@@ -100,8 +100,7 @@ public class JobTests : GameTest {
 		Play("Single", 1);
 		Do("wait 150\nhold D\nwait 85\nrelease D\nwait 100");
 		Assert.Equal(0.8f, Fill("XueTiao1"), 3);
-		Do("set Enemy01(Clone) EnemyControl Hp 10");
-		Until(() => { Do("press J\nwait 9"); return Find("Enemy01(Clone)") == null; }, 50);
+		ShootDown("Enemy01(Clone)", "EnemyControl");
 		Assert.Equal("100", Text("Gold1"));
 	}
 
@@ -112,8 +111,7 @@ public class JobTests : GameTest {
 		Assert.Equal(2, GameObject.FindGameObjectsWithTag("EnemyBullet").Length);
 		Do("wait 80");
 		Assert.Equal(0.8f, Fill("XueTiao1"), 3);
-		Do("set Enemy03(Clone) Enemy03Control Hp 10");
-		Until(() => { Do("press J\nwait 9"); return Find("Enemy03(Clone)") == null; }, 50);
+		ShootDown("Enemy03(Clone)", "Enemy03Control");
 		Assert.Equal("250", Text("Gold1"));
 	}
 
