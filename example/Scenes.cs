@@ -145,7 +145,7 @@ public static class Scenes {
 
 		for (int i = 1; i <= 5; i++) {
 			Obj("Head0" + i, -12, 5, null, true);
-			Obj("Head1" + i, 12, 5, null, true);
+			Obj("Head1" + i, 12, 0, player2Hp, true);
 		}
 
 		// Enemies: shooters facing left (their gun points at the left), turrets, dogs.

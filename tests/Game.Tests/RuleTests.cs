@@ -17,7 +17,7 @@ public class RuleTests : GameTest {
 		Assert.Equal("Character03(Clone)", Hero(1).name);
 		Assert.Null(GameObject.FindWithTag("Player2"));
 		Assert.Null(Find("XueTiao2"));
-		Assert.Equal(new[] { "Head11", "Head12", "Head03", "Head13", "Head14", "Head15" }, Shown("Head"));
+		Assert.Equal(new[] { "Head03" }, Shown("Head"));
 		Assert.False(Find("Main Camera").GetComponent<FollowTarget2>().enabled);
 		Assert.Equal(Hero(1).transform, Find("Main Camera").GetComponent<FollowTarget>().player);
 	}
