@@ -124,6 +124,10 @@ public class Enemy03Control : MonoBehaviour {
 				canshoot = false;
 			}
 		}
+		else{
+			//超出检测范围的停止攻击动画
+			anima.SetBool("isAttack", false);
+		}
 		//双人模式下，再检测两个玩家的位置
 		//符合攻击距离则射击
 		if(GameModeControl.gmc.mode == 2){
@@ -136,6 +140,7 @@ public class Enemy03Control : MonoBehaviour {
 				anima.SetBool("isAttack",true);
 				
 				if (canshoot){
+					audio.Play();
 					GameObject bullit1 = Instantiate (bulletPerfab, gunpos1.position, Quaternion.identity) as GameObject;
 					GameObject bullit2 = Instantiate (bulletPerfab, gunpos2.position, Quaternion.identity) as GameObject;
 					
@@ -152,10 +157,6 @@ public class Enemy03Control : MonoBehaviour {
 					canshoot = false;
 				}
 			}
-		}
-		else{
-			//超出检测范围的停止攻击动画
-			anima.SetBool("isAttack", false);
 		}
 	}
 
@@ -195,7 +196,7 @@ public class Enemy03Control : MonoBehaviour {
 	void Enemy03Hurt01(GameObject gb){
 		
 		//hurt动画
-		anima.SetBool ("isHurt", false);
+		anima.SetBool ("isHurt", true);
 		//减去血量
 		float num = gb.GetComponent<BulletControl>().hurtNum;
 		Hp = Hp - num;
@@ -212,7 +213,7 @@ public class Enemy03Control : MonoBehaviour {
 	void Enemy03Hurt02(GameObject gb){
 		
 		//hurt动画
-		anima.SetBool ("isHurt", false);
+		anima.SetBool ("isHurt", true);
 		//减去血量
 		float num = gb.GetComponent<BulletControl>().hurtNum;
 		Hp = Hp - num;

@@ -151,8 +151,6 @@ public class EnemyControl : MonoBehaviour {
 				bullit1.GetComponent<BulletControl> ().player = transform;
 				//Enemy04基础伤害要高一些
 				if(gameObject.tag == "Enemy04"){
-					// Overrides the prefab damage for the player 1 shot only; the player 2 branch
-					// keeps the prefab value.
 					bullit1.GetComponent<BulletControl> ().hurtNum = 20;
 				}
 				//造成的伤害由prefab决定
@@ -175,18 +173,18 @@ public class EnemyControl : MonoBehaviour {
 				anima.SetBool("isAttack",true);
 				
 				if (canshoot){
+					audio.Play();
 					GameObject bullit1 = Instantiate (bulletPerfab, gunpos.position, Quaternion.identity) as GameObject;
 					bullit1.GetComponent<BulletControl> ().bt = BulletType.Enemy01;
 					bullit1.GetComponent<BulletControl> ().player = transform;
+					if(gameObject.tag == "Enemy04"){
+						bullit1.GetComponent<BulletControl> ().hurtNum = 20;
+					}
 					//造成的伤害由prefab决定
 					Destroy (bullit1, 5);
 					canshoot = false;
 				}
 			}
-		}
-		else{
-			//超出检测范围的停止攻击动画
-			anima.SetBool("isAttack", false);
 		}
 	}
 

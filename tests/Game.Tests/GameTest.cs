@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -45,6 +46,11 @@ public abstract class GameTest : IDisposable {
 	protected static float X(string name) { return Find(name).transform.position.x; }
 	protected static string[] Shown(string prefix) {
 		return Engine.Objects.Where(g => g.activeInHierarchy && g.name.StartsWith(prefix)).Select(g => g.name).ToArray();
+	}
+	// What the object's Animator holds for the parameter, as Unity's animator window shows it.
+	protected static bool Anim(string name, string parameter) {
+		FieldInfo bools = typeof(Animator).GetField("bools", BindingFlags.NonPublic | BindingFlags.Instance);
+		return ((Dictionary<string, bool>)bools.GetValue(Find(name).GetComponent<Animator>())).GetValueOrDefault(parameter);
 	}
 	protected static string[] Sprites(params string[] images) {
 		return images.Select(i => Find(i).GetComponent<Image>().sprite.name).ToArray();

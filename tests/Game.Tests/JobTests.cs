@@ -100,6 +100,7 @@ public class JobTests : GameTest {
 		Play("Single", 1);
 		Do("wait 150\nhold D\nwait 85\nrelease D\nwait 100");
 		Assert.Equal(0.8f, Fill("XueTiao1"), 3);
+		Assert.True(Anim("Enemy01(Clone)", "isAttack"));
 		ShootDown("Enemy01(Clone)", "EnemyControl");
 		Assert.Equal("100", Text("Gold1"));
 	}
@@ -109,6 +110,7 @@ public class JobTests : GameTest {
 		Play("Single", 2);
 		Do("wait 150\nset Enemy01(Clone) EnemyControl Hp 10\npress J\nwait 150\nhold D\nwait 151\nrelease D");
 		Assert.Equal(2, GameObject.FindGameObjectsWithTag("EnemyBullet").Length);
+		Assert.True(Anim("Enemy03(Clone)", "isAttack"));
 		Do("wait 80");
 		Assert.Equal(0.8f, Fill("XueTiao1"), 3);
 		ShootDown("Enemy03(Clone)", "Enemy03Control");

@@ -43,13 +43,20 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
-	public void OnStage4EnemiesWalkAtTheHeroAndEnemy04SeesTwiceAsFarAndHitsFor20() {
+	public void OnStage4EnemiesWalkAtTheHeroAndEnemy04SeesTwiceAsFarAndHitsEitherHeroFor20() {
 		Play("Single", 4);
 		Do("wait 150\nset Enemy01(Clone) EnemyControl Hp 10\npress J\nwait 60");
 		Assert.Null(Find("Enemy01(Clone)"));
 		Until(() => Fill("XueTiao1") < 1);
 		Assert.InRange(X("Enemy04(Clone)") - X("Character01(Clone)"), 8, 10);
 		Assert.Equal(0.8f, Fill("XueTiao1"), 3);
+		Host.Start();
+		Play("Double", 4);
+		Do("wait 150");
+		Kill("Enemy01");
+		Do("hold RightArrow\nwait 100\nrelease RightArrow");
+		Until(() => Fill("XueTiao2") < 1);
+		Assert.Equal(0.8f, Fill("XueTiao2"), 3);
 	}
 
 	[Fact]
