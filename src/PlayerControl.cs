@@ -460,7 +460,8 @@ public class PlayerControl : MonoBehaviour {
 		}
 		Hp -= hurtNum;
 		XueTiao.fillAmount = Hp/100;
-		if (Hp < 0) {
+		// 只在血量跌破0的那一击结算，已倒下的角色再受伤不再结算
+		if (Hp < 0 && Hp + hurtNum >= 0) {
 			if(GameModeControl.gmc.mode == 1)
 			{
 				Finish();
@@ -494,9 +495,9 @@ public class PlayerControl : MonoBehaviour {
 						GameModeControl.gmc.players = 1;
 					}
 				}
-				// Checked after the switch above, so the second co-op death, or a death after a
-				// fall set players to 1, ends the game.
-				if(GameModeControl.gmc.players == 1)
+				// Only the second co-op death, or a death after a fall set players to 1, ends the
+				// game.
+				else if(GameModeControl.gmc.players == 1)
 				{
 					Finish();
 				}

@@ -198,7 +198,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void EnemyBulletsBelowZeroEndASingleGameAndStopTheHero() {
+	public void EnemyBulletsBelowZeroEndASingleGameAndStopTheHeroButInCoopLeaveTheGameToTheOther() {
 		Play("Single", 1);
 		Do("wait 150\nhold D\nwait 85\nrelease D");
 		Until(() => Find("FinishPanelb") != null);
@@ -206,6 +206,13 @@ public class JobTests : GameTest {
 		float x = X("Character01(Clone)");
 		Do("hold A\nwait 10");
 		Assert.Equal(x, X("Character01(Clone)"));
+		// In co-op the first hero brought below 0, and hit again there, leaves the game to the other.
+		Host.Start();
+		Play("Double", 1);
+		Do("wait 150\nhold D\nwait 85\nrelease D");
+		Until(() => Hero(1).Hp < -10);
+		Assert.Equal(1, GameModeControl.gmc.players);
+		Assert.Null(Find("FinishPanelb"));
 	}
 
 	[Fact]
