@@ -84,6 +84,8 @@ public class PlayerControl : MonoBehaviour {
 	/// owner.
 	/// </summary>
 	public GameObject HuDun;
+	// 已拾取的护盾
+	private HuDonControl huDonControl;
 
 	void Awake () {
 		// 玩家2撞击次数
@@ -287,7 +289,8 @@ public class PlayerControl : MonoBehaviour {
 		if(other.collider.tag == "Box")
 		{
 			 GameObject go = Instantiate (HuDun, transform.position, Quaternion.identity) as GameObject;
-			go.GetComponent<HuDonControl>().player = transform;
+			huDonControl = go.GetComponent<HuDonControl>();
+			huDonControl.player = transform;
 			awordBox.SetActive(false);
 		}
 	}
@@ -354,6 +357,9 @@ public class PlayerControl : MonoBehaviour {
 		change.GetComponent<PlayerControl> ().goldText = goldText;
 		change.tag = tag;
 		change.GetComponent<PlayerControl> ().awordBox = awordBox;
+		change.GetComponent<PlayerControl> ().huDonControl = huDonControl;
+		if (huDonControl != null)
+			huDonControl.player = change.transform;
 		if (playerindex == 2)
 		{
 			// Prefabs carry player 1's keys; player 2 is given its keys back after each upgrade.

@@ -109,11 +109,14 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
-	public void TheShieldBoxAlsoShowsInAFight() {
+	public void TheShieldBoxAlsoShowsInAFightAndTheShieldStaysWithTheUpgradedHero() {
 		Play("Fight", 1);
 		Do("hold D\nwait 40\nrelease D");
 		for (int i = 0; i < 10; i++) Do("press W\nwait 45");
 		Assert.NotNull(Find("AwordBox"));
+		Do("hold D\nwait 160\nrelease D\nwait 1");
+		Assert.Equal("Character01_1(Clone)", Hero(1).name);
+		Assert.Equal(X("Character01_1(Clone)"), X("HuDun(Clone)"));
 		Assert.DoesNotContain("Exception", Log);
 	}
 
