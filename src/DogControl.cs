@@ -49,10 +49,9 @@ public class DogControl : MonoBehaviour {
 			pathPoint.Add(nextPath);
 		}
 		pointIndex = 0;
-		// Every point is compared with point 0, not with the best found so far, so the last point
-		// closer than point 0 wins. Example: distances 5, 3, 4 pick index 2.
+		// Each point is compared with the nearest found so far, so the dog heads for the nearest one.
 		for (int i = 1; i < pathPoint.Count; i++) {
-			if(Vector2.Distance(transform.position,pathPoint[i].position) <  Vector2.Distance(transform.position,pathPoint[0].position))
+			if(Vector2.Distance(transform.position,pathPoint[i].position) <  Vector2.Distance(transform.position,pathPoint[pointIndex].position))
 				pointIndex = i; 
 		}
 	}
@@ -61,7 +60,7 @@ public class DogControl : MonoBehaviour {
 	void Update () {
 		// Before the first arrival the dog heads for its starting point only after touching
 		// ground.
-		if (isground)
+		if (isground && !ready)
 			DogRun (pathPoint[pointIndex]);
 		if (ready) {
 			if (iscatch){
