@@ -75,11 +75,11 @@ public class BuythingsControl : MonoBehaviour {
 	void Update () {
 		if (isnotenough) {
 			showtime -= Time.deltaTime;
-			// Hides the warning after about two seconds, then rearms the timer. isnotenough stays
-			// true, so the countdown keeps running.
+			// Hides the warning after about two seconds, then rearms and stops the timer.
 			if (showtime < 0.1){
 				notenough.gameObject.SetActive (false);
 				showtime = 2f;
+				isnotenough = false;
 			}
 		}
 	}
@@ -130,6 +130,7 @@ public class BuythingsControl : MonoBehaviour {
 		else{
 			notenough.gameObject.SetActive (true);
 			isnotenough = true;
+			showtime = 2f;
 		}
 	}
 
