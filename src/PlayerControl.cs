@@ -151,10 +151,10 @@ public class PlayerControl : MonoBehaviour {
 					{
 						GameObject maincamera = GameObject.Find("Main Camera");
 						maincamera.GetComponent<FollowTarget2>().enabled = false;
-						GameObject P2 = GameObject.FindWithTag("Player1");
-						maincamera.transform.position = new Vector3(P2.transform.position.x,maincamera.transform.position.y,maincamera.transform.position.z);
+						GameObject P1 = GameObject.FindWithTag("Player1");
+						maincamera.transform.position = new Vector3(P1.transform.position.x,maincamera.transform.position.y,maincamera.transform.position.z);
 						maincamera.GetComponent<FollowTarget>().enabled = true;
-						maincamera.GetComponent<FollowTarget>().player = P2.transform;
+						maincamera.GetComponent<FollowTarget>().player = P1.transform;
 						GameModeControl.gmc.players = 1;
 					}
 				}
@@ -494,10 +494,10 @@ public class PlayerControl : MonoBehaviour {
 					{
 						GameObject maincamera = GameObject.Find("Main Camera");
 						maincamera.GetComponent<FollowTarget2>().enabled = false;
-						GameObject P2 = GameObject.FindWithTag("Player1");
-						maincamera.transform.position = new Vector3(P2.transform.position.x,maincamera.transform.position.y,maincamera.transform.position.z);
+						GameObject P1 = GameObject.FindWithTag("Player1");
+						maincamera.transform.position = new Vector3(P1.transform.position.x,maincamera.transform.position.y,maincamera.transform.position.z);
 						maincamera.GetComponent<FollowTarget>().enabled = true;
-						maincamera.GetComponent<FollowTarget>().player = P2.transform;
+						maincamera.GetComponent<FollowTarget>().player = P1.transform;
 						GameModeControl.gmc.players = 1;
 					}
 				}
