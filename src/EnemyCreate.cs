@@ -189,7 +189,7 @@ public class EnemyCreate : MonoBehaviour {
 	/// <param name="perfab">Perfab.</param>
 	void CreateIslandEnemy(Transform pos, int count,GameObject perfab){
 		for (int i = 0; i < count; i++) {
-			GameObject enemy = Instantiate (perfab, pos.position, Quaternion.identity) as GameObject;
+			Instantiate (perfab, pos.position, Quaternion.identity);
 		}
 	}
 
@@ -202,7 +202,7 @@ public class EnemyCreate : MonoBehaviour {
 	/// <param name="perfab">Perfab.</param>
 	void CreateLandEnemy(Transform pos, int count,GameObject perfab){
 		for (int i = 0; i < count; i++) {
-			GameObject enemy = Instantiate (perfab, pos.position, Quaternion.identity) as GameObject;
+			Instantiate (perfab, pos.position, Quaternion.identity);
 		}
 	}
 }

@@ -40,9 +40,9 @@ public class FoodControl : MonoBehaviour {
 			int n = Random.Range(0,10);
 			if(n == 5)
 			{
-				GameObject go_1 = Instantiate(Food_Hert,FoodPos[i].position,FoodPos[i].rotation) as GameObject;
+				Instantiate(Food_Hert,FoodPos[i].position,FoodPos[i].rotation);
 			}else{
-				GameObject go = Instantiate(Food_Pow,FoodPos[i].position,FoodPos[i].rotation) as GameObject;
+				Instantiate(Food_Pow,FoodPos[i].position,FoodPos[i].rotation);
 			}
 		}
 	}

@@ -305,7 +305,7 @@ public class PlayerControl : MonoBehaviour {
 				shopPanel.SetActive(true);
 				// goldText must hold a plain integer; int.Parse throws on empty or non-numeric
 				// text.
-				BuythingsControl.bc.goldCount = int.Parse(goldText.text.ToString());
+				BuythingsControl.bc.goldCount = int.Parse(goldText.text);
 				BuythingsControl.bc.playerindex = playerindex;
 				BuythingsControl.bc.ChangeButton();
 				isShopOpen = true;
