@@ -138,7 +138,7 @@ public class DogControl : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Hurt氦氮子弹
+	/// 被玩家1的子弹击中
 	/// </summary>
 	/// <param name="bullet">Bullet.</param>
 	void DogHurt01(GameObject bullet){
@@ -153,7 +153,7 @@ public class DogControl : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Hurt氖氯子弹
+	/// 被玩家2的子弹击中
 	/// </summary>
 	/// <param name="bullet">Bullet.</param>
 	void DogHurt02(GameObject bullet){
@@ -174,11 +174,11 @@ public class DogControl : MonoBehaviour {
 			//表示可以再跳了
 			canjump = true;
 		}
-		//判断是否被氦氮子弹伤害
+		//判断是否被玩家1的子弹伤害
 		if (other.collider.tag == "Bullet01") {
 			DogHurt01 (other.gameObject);
 		}
-		//判断是否被氖氯子弹伤害
+		//判断是否被玩家2的子弹伤害
 		if (other.collider.tag == "Bullet02") {
 			DogHurt02 (other.gameObject);
 		}

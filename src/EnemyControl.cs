@@ -40,7 +40,7 @@ public class EnemyControl : MonoBehaviour {
 	//记录当前巡逻点
 	private int pointindex;
 
-	//标志敌人是否抓到遥控板
+	//标志敌人是否已追到玩家
 	private bool iscatch;
 	//记录敌人下一步目标
 	private Vector2 nextpoint;
@@ -74,7 +74,7 @@ public class EnemyControl : MonoBehaviour {
 		isground = false;
 
 		rigi = GetComponent<Rigidbody2D> ();
-		//竞争模式抓走的工具存于此
+		//初始化下一步目标
 		nextpoint =  new Vector2 ();
 		//初始化未抓到
 		iscatch = false;

@@ -88,7 +88,7 @@ public class PlayerControl : MonoBehaviour {
 	private HuDonControl huDonControl;
 
 	void Awake () {
-		// 玩家2撞击次数
+		// 撞击次数
 		pengcount = 0;
 		// 不能打开商店
 		canshopping = false;
