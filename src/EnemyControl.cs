@@ -189,7 +189,7 @@ public class EnemyControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Enemy3移动
+	/// 敌人向玩家移动
 	/// </summary>
 	/// <param name="pos">Position.</param>
 	void EnemyMoveto(Vector2 pos){
